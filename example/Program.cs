@@ -30,7 +30,7 @@ public static class Host
     {
         Engine.NewScene();
         var master = new GameObject("PlaybackSource").AddComponent<AudioSource>();
-        master.clip = new AudioClip { name = "silence", length = 4f };
+        master.clip = new AudioClip { length = 4f };
         master.loop = true;
         var pads = new GameObject("Pads").transform;
         var kick = AddPad("Kick", pads, false, 0, 0.5f);
@@ -68,7 +68,7 @@ public static class Host
     private static Pad AddPad(string name, Transform parent, bool loop, int group, float length)
     {
         var pad = AddChild(name, parent);
-        pad.AddComponent<AudioSource>().clip = new AudioClip { name = name, length = length };
+        pad.AddComponent<AudioSource>().clip = new AudioClip { length = length };
         pad.AddComponent<Image>();
         var script = Inspect(pad.AddComponent<Pad>());
         script.Loop = loop;

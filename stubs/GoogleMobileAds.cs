@@ -34,7 +34,6 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message;
     }
 
     /// <summary>What banners and interstitials share: the events and loading.</summary>

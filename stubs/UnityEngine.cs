@@ -87,7 +87,6 @@ namespace UnityEngine
 
     public class AudioClip
     {
-        public string name;
         public float length;
     }
 
