@@ -14,10 +14,8 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> live = new List<GameObject>();
         internal static readonly HashSet<string> keys = new HashSet<string>();
-        private static double now;
+        internal static double now;
         private static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
-
-        public static float Now => (float)now;
 
         public static void NewScene() => live.Clear();
 
@@ -42,7 +40,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time => Engine.Now;
+        public static float time => (float)Engine.now;
     }
 
     public static class Input
