@@ -56,7 +56,11 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     public void RequestInterstitial()
     {
 
-        // Initialize an InterstitialAd.
+        // Destroy the previous InterstitialAd, then initialize a new one.
+        if (this.interstitial != null)
+        {
+            this.interstitial.Destroy();
+        }
         this.interstitial = new InterstitialAd(interstitialID);
         // Register for ad events.
         this.interstitial.OnAdLoaded += this.HandleInterstitialLoaded;

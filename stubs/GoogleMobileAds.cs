@@ -1,6 +1,6 @@
 // Stand-in for the AdMob Unity plugin (GoogleMobileAds.Api): it sends nothing anywhere. LoadAd loads
-// at once and raises OnAdLoaded; a shown interstitial is used up until it is loaded again. Each step
-// is printed.
+// at once and raises OnAdLoaded; a shown or destroyed interstitial is used up until it is loaded
+// again. Each step is printed.
 using System;
 using UnityEngine;
 
@@ -83,5 +83,11 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() => loaded;
 
         public void Show() => Open();
+
+        public void Destroy()
+        {
+            loaded = false;
+            Engine.Say("AdMob", "interstitial destroyed");
+        }
     }
 }
