@@ -9,9 +9,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/JOBS.md, each on the example's scene, driven by the example's typed
-/// lines. Pad, Effect and Counter keep static state, so the tests run one at a time and leave every
-/// loop stopped.
+/// One test for each job the app offers, each on the example's scene, driven by the example's
+/// typed lines. Pad, Effect and Counter keep static state, so the tests run one at a time and leave
+/// every loop stopped.
 /// </summary>
 public class JobTests
 {
